@@ -27,7 +27,7 @@ namespace IISHelper
 		AppPoolOperation  app = new AppPoolOperation();
 		WebSiteOperation  web = new WebSiteOperation();
 		FtpServerOperation ftp = new FtpServerOperation();
-		VirtualDirOperation ftpVir = new VirtualDirOperation();
+		IISOperate.Ftp.VirtualDirOperation ftpVir = new IISOperate.Ftp.VirtualDirOperation();
 
 		private System.Windows.Forms.DataGrid dgWeb;
 		private System.Windows.Forms.Label lblIISStates;
