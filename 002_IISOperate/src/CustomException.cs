@@ -65,7 +65,6 @@ namespace IISOperate
 
 		/// <summary>
 		/// Overrides Message for every constructor, so the message argument is never returned.
-		/// DirectoryExists, AppPoolExists and AppPoolNotExists yield an empty string.
 		/// </summary>
 		public override string Message 
 		{
@@ -80,8 +79,17 @@ namespace IISOperate
 					case CustomExceptionType.VirtualDirExists:
 						returnStr = "该虚拟目录已经存在!";
 						break;
+					case CustomExceptionType.DirectoryExists:
+						returnStr = "该文件夹已经存在!";
+						break;
 					case CustomExceptionType.DirectoryNotExists:
 						returnStr = "该文件夹不存在!";
+						break;
+					case CustomExceptionType.AppPoolExists:
+						returnStr = "该应用程序池已经存在!";
+						break;
+					case CustomExceptionType.AppPoolNotExists:
+						returnStr = "该应用程序池不存在!";
 						break;
 					case CustomExceptionType.ServerBindingExists:
 						returnStr = "具有相同IP:端口:主机头的站点已经存在";

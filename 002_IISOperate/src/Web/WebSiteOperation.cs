@@ -560,9 +560,7 @@ namespace IISOperate.Web
 				switch (WebSiteState) 
 				{ 
 					case 1: getState = "STARTING";break;//继续挂起(2) 
-					// Note the trailing space in "STARTED "; string comparisons against this
-					// result must include it.
-					case 2: getState = "STARTED ";break; //运行中(正常) 
+					case 2: getState = "STARTED";break; //运行中(正常) 
 					case 3: getState = "STOPPING";break;//暂停中 
 					case 4: getState = "STOPPED";break; //已暂停（停止） 
 					case 5: getState = "PAUSING";break; //正在启动中(挂起) 
