@@ -59,6 +59,8 @@ namespace IISHelper
 		private System.Windows.Forms.ContextMenu menu_Notify;
 		private System.Windows.Forms.NotifyIcon notifyIcon;
 		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem menuItem3;
 		/// <summary>
 		/// 必需的设计器变量。
 		/// </summary>
@@ -127,6 +129,8 @@ namespace IISHelper
 			this.menu_Notify = new System.Windows.Forms.ContextMenu();
 			this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuItem3 = new System.Windows.Forms.MenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.dgWeb)).BeginInit();
 			this.gbOpr.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.dgFtp)).BeginInit();
@@ -422,7 +426,9 @@ namespace IISHelper
 			// menu_Notify
 			// 
 			this.menu_Notify.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																						this.menuItem1});
+																						this.menuItem1,
+																						this.menuItem2,
+																						this.menuItem3});
 			// 
 			// notifyIcon
 			// 
@@ -437,6 +443,18 @@ namespace IISHelper
 			this.menuItem1.Index = 0;
 			this.menuItem1.Text = "显示";
 			this.menuItem1.Click += new System.EventHandler(this.menuItem_Show_Click);
+			// 
+			// menuItem2
+			// 
+			this.menuItem2.Index = 1;
+			this.menuItem2.Text = "隐藏";
+			this.menuItem2.Click += new System.EventHandler(this.menuItem_Hide_Click);
+			// 
+			// menuItem3
+			// 
+			this.menuItem3.Index = 2;
+			this.menuItem3.Text = "退出";
+			this.menuItem3.Click += new System.EventHandler(this.menuItem_Exit_Click);
 			// 
 			// IISHelper
 			// 
@@ -503,10 +521,7 @@ namespace IISHelper
 			}
 			else
 			{
-				// Declining the close keeps the window open, but the timer is stopped and
-				// disposed.
-				this.timerMain.Stop();
-				this.timerMain.Dispose();
+				// Declining the close keeps the window open and the guard running.
 				e.Cancel=true; 
 			}
 		}
@@ -587,7 +602,7 @@ namespace IISHelper
 		{
 			SetStateText( "正在重新启动IIS...");
 			ControlIIS cIIS = new ControlIIS();
-			cIIS.Start();
+			cIIS.ReStart();
 
 			SetStateText( "IIS已经重新启动!");
 		}
@@ -595,7 +610,7 @@ namespace IISHelper
 		{
 			SetStateText( "正在重新启动IIS...");
 			ControlIIS cIIS = new ControlIIS();
-			cIIS.ReStart();
+			cIIS.Start();
 
 			SetStateText( "IIS已经启动!");
 		}
