@@ -84,7 +84,8 @@ namespace System.DirectoryServices
 		/// </summary>
 		public object Invoke(string methodName, params object[] args)
 		{
-			switch (methodName.ToLowerInvariant())
+			string method = methodName.ToLowerInvariant();
+			switch (method)
 			{
 				case "get":
 					return Get((string)args[0]);
@@ -99,8 +100,8 @@ namespace System.DirectoryServices
 						string state = Metabase.StateProperty(key);
 						if (state == null)
 							throw new COMException(methodName + " is not a method of " + Metabase.ClassOf(key), unchecked((int)0x80020006));
-						if (methodName.ToLowerInvariant() == "stop" || Metabase.ServiceRunning(key))
-							Metabase.Set(key, state, new object[] { methodName.ToLowerInvariant() == "start" ? 2 : 4 });
+						if (method == "stop" || Metabase.ServiceRunning(key))
+							Metabase.Set(key, state, new object[] { method == "start" ? 2 : 4 });
 					});
 					return null;
 				case "recycle":
