@@ -118,23 +118,21 @@ namespace System.DirectoryServices
 					Metabase.Change(root => DirectoryEntries.Find(Bind(root), (string)args[1], (string)args[0]).Remove());
 					return null;
 				case "appcreate":
-					Metabase.Change(root =>
-					{
-						XElement key = Bind(root);
-						Metabase.Set(key, "AppRoot", new object[] { Metabase.PathOf(key) });
-					});
-					Properties.Forget("AppRoot");
-					return null;
 				case "appcreate3":
+					// AppCreate3(mode, poolId, create) also puts the directory in that pool, made when
+					// create is true and it is missing.
 					Metabase.Change(root =>
 					{
 						XElement key = Bind(root);
-						string poolId = (string)args[1];
 						Metabase.Set(key, "AppRoot", new object[] { Metabase.PathOf(key) });
-						Metabase.Set(key, "AppPoolId", new object[] { poolId });
-						XElement pools = Metabase.Bind(root, server, "/LM/W3SVC/AppPools");
-						if (Convert.ToBoolean(args[2]) && Metabase.Child(pools, poolId) == null)
-							Metabase.Add(pools, poolId, "IIsApplicationPool");
+						if (method == "appcreate3")
+						{
+							string poolId = (string)args[1];
+							Metabase.Set(key, "AppPoolId", new object[] { poolId });
+							XElement pools = Metabase.Bind(root, server, "/LM/W3SVC/AppPools");
+							if (Convert.ToBoolean(args[2]) && Metabase.Child(pools, poolId) == null)
+								Metabase.Add(pools, poolId, "IIsApplicationPool");
+						}
 					});
 					Properties.Forget("AppRoot");
 					Properties.Forget("AppPoolId");
