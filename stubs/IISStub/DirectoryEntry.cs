@@ -158,7 +158,7 @@ namespace System.DirectoryServices
 				List<object> values = Metabase.Get(key, name);
 				if (values.Count == 0)
 					throw new COMException("The property " + name + " was not found in the metabase.", unchecked((int)0x8000500D));
-				return values.Count == 1 ? values[0] : values.ToArray();
+				return new PropertyValueCollection(name, values).Value;
 			});
 		}
 	}

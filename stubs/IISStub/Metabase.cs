@@ -192,9 +192,14 @@ namespace IISStub
 			key.AddFirst(p);
 		}
 
+		static XElement FindService(XElement root, string name)
+		{
+			return root.Elements("Service").FirstOrDefault(s => Same((string)s.Attribute("Name"), name));
+		}
+
 		public static XElement Service(XElement root, string name)
 		{
-			XElement service = root.Elements("Service").FirstOrDefault(s => Same((string)s.Attribute("Name"), name));
+			XElement service = FindService(root, name);
 			if (service == null)
 				throw new InvalidOperationException("Service " + name + " was not found on computer '.'.");
 			return service;
@@ -206,7 +211,7 @@ namespace IISStub
 		public static bool ServiceRunning(XElement key)
 		{
 			XElement top = key.AncestorsAndSelf("Key").Reverse().Skip(1).FirstOrDefault();
-			XElement service = top == null ? null : key.Document.Root.Elements("Service").FirstOrDefault(s => Same((string)s.Attribute("Name"), NameOf(top)));
+			XElement service = top == null ? null : FindService(key.Document.Root, NameOf(top));
 			return service == null || (string)service.Attribute("State") == "Running";
 		}
 

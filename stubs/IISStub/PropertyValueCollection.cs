@@ -88,7 +88,7 @@ namespace System.DirectoryServices
 			set
 			{
 				values.Clear();
-				if (value is Array && !(value is string))
+				if (value is Array)
 					values.AddRange(((Array)value).Cast<object>());
 				else if (value != null)
 					values.Add(value);
