@@ -378,7 +378,12 @@ namespace IISHelper
 			// 
 			this.numChkTime.Location = new System.Drawing.Point(84, 18);
 			this.numChkTime.Maximum = new System.Decimal(new int[] {
-																	   100000,
+																	   35791,
+																	   0,
+																	   0,
+																	   0});
+			this.numChkTime.Minimum = new System.Decimal(new int[] {
+																	   1,
 																	   0,
 																	   0,
 																	   0});
@@ -587,7 +592,11 @@ namespace IISHelper
 		#region 控制IIS启动停止
 		public void SetStateText(string str)
 		{
-			this.statusBarPanel.Text = str;
+			// The check thread's texts are handed on to the window's own thread.
+			if(this.InvokeRequired)
+				this.BeginInvoke(new MethodInvoker(delegate { this.statusBarPanel.Text = str; }));
+			else
+				this.statusBarPanel.Text = str;
 		}
 
 		private void btnIISstop_Click(object sender, System.EventArgs e)
@@ -608,7 +617,7 @@ namespace IISHelper
 		}
 		private void btnIISReStart_Click(object sender, System.EventArgs e)
 		{
-			SetStateText( "正在重新启动IIS...");
+			SetStateText( "正在启动IIS...");
 			ControlIIS cIIS = new ControlIIS();
 			cIIS.Start();
 
@@ -733,8 +742,8 @@ namespace IISHelper
 							// old one.
 							this.timerMain = new System.Windows.Forms.Timer();
 							// Converts minutes to milliseconds, so a check time of 3 gives 3 *
-							// 1000 * 60 = 180000 ms. A check time of 0 gives an interval of 0,
-							// which the Windows Forms Timer rejects.
+							// 1000 * 60 = 180000 ms. numChkTime runs from 1 to 35791 minutes, so
+							// the interval stays within what the Windows Forms Timer takes.
 							this.timerMain.Interval = appConfig.ChkTime * 1000 * 60;
 							this.timerMain.Tick += new EventHandler(chkStart);
 							this.timerMain.Start();
@@ -768,8 +777,9 @@ namespace IISHelper
 					// finished is left alone.
 					if( this.chkRuning != null)
 					{
-						//线程状态为Running 或者 Suspended 或者 SuspendRequested
+						//线程状态为Running 或者 WaitSleepJoin 或者 Suspended 或者 SuspendRequested
 						if(this.chkRuning.ThreadState == System.Threading.ThreadState.Running 
+							|| chkRuning.ThreadState == System.Threading.ThreadState.WaitSleepJoin 
 							|| chkRuning.ThreadState == System.Threading.ThreadState.Suspended 
 							|| chkRuning.ThreadState == System.Threading.ThreadState.SuspendRequested)
 						{

@@ -53,6 +53,32 @@ namespace IISHelper.Tests
 			app.ControlAppPool("DefaultAppPool", AppControlType.Stop);
 		}
 
+		/// <summary>
+		/// Answers the next message box as the user would.
+		/// </summary>
+		static void Answer(DialogResult answer)
+		{
+			System.Windows.Forms.Timer click = new System.Windows.Forms.Timer();
+			click.Interval = 100;
+			click.Tick += delegate
+			{
+				foreach (Form box in Application.OpenForms)
+					if (box.Modal)
+					{
+						click.Dispose();
+						box.DialogResult = answer;
+						return;
+					}
+			};
+			click.Start();
+		}
+
+		void ClickGuard(DialogResult answer)
+		{
+			Answer(answer);
+			Field<Button>("btnCHKRun").PerformClick();
+		}
+
 		static bool Running(string service)
 		{
 			return new ServiceController(service).Status == ServiceControllerStatus.Running;
@@ -83,17 +109,52 @@ namespace IISHelper.Tests
 		}
 
 		[Fact]
-		public void TimerTick_RunsThePassOnItsOwnThread()
+		public void TimerTick_RunsThePassOnItsOwnThread_AndItsTextsReachTheStatusBar()
 		{
+			form.Show();
 			StopAll();
 			Options(true, true, true, 1, false);
-			form.chkStart(null, EventArgs.Empty);
-			Thread pass = Field<Thread>("chkRuning");
-			Assert.NotEqual(Thread.CurrentThread, pass);
-			Assert.True(pass.Join(30000));
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				form.chkStart(null, EventArgs.Empty);
+				Thread pass = Field<Thread>("chkRuning");
+				Assert.NotEqual(Thread.CurrentThread, pass);
+				Assert.True(pass.Join(30000));
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
+			Application.DoEvents();
+			Assert.Equal("Ftp站点：Default FTP Site，异常已经处理", Field<StatusBarPanel>("statusBarPanel").Text);
 			Assert.Equal(2, web.GetWebSiteState("1"));
 			Assert.Equal(2, ftp.GetFtpSiteState("1"));
 			Assert.Equal(2, app.GetAppPoolState("DefaultAppPool"));
+		}
+
+		[Fact]
+		public void Guard_StartsAtEitherEndOfTheCheckTime_AndNoOnClosingKeepsItRunning()
+		{
+			form.Show();
+			NumericUpDown chkTime = Field<NumericUpDown>("numChkTime");
+			for (int i = 0; i < 5; i++)
+				chkTime.DownButton();
+			ClickGuard(DialogResult.Yes);
+			Assert.Equal(60000, Field<System.Windows.Forms.Timer>("timerMain").Interval);
+			ClickGuard(DialogResult.Yes);
+			Assert.False(Field<System.Windows.Forms.Timer>("timerMain").Enabled);
+
+			chkTime.Value = chkTime.Maximum;
+			ClickGuard(DialogResult.Yes);
+			Assert.Equal((long)chkTime.Maximum * 60000, Field<System.Windows.Forms.Timer>("timerMain").Interval);
+
+			Answer(DialogResult.No);
+			form.Close();
+			Assert.True(form.Visible);
+			Assert.True(Field<System.Windows.Forms.Timer>("timerMain").Enabled);
+			ClickGuard(DialogResult.Yes);
+			Assert.True(Field<Button>("btnStartIIS").Enabled);
 		}
 
 		[Fact]
