@@ -33,6 +33,26 @@ namespace System.DirectoryServices
 			this.keyPath = keyPath;
 		}
 
+		/// <summary>
+		/// Whether the key at that path is there; other failures, such as another server, throw.
+		/// </summary>
+		public static bool Exists(string path)
+		{
+			DirectoryEntry entry = new DirectoryEntry(path);
+			return Metabase.Use(false, root =>
+			{
+				try
+				{
+					entry.Bind(root);
+					return true;
+				}
+				catch (COMException e) when (e.ErrorCode == unchecked((int)0x80070003))
+				{
+					return false;
+				}
+			});
+		}
+
 		internal XElement Bind(XElement root)
 		{
 			return Metabase.Bind(root, server, keyPath);

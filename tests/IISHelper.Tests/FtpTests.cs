@@ -54,6 +54,7 @@ namespace IISHelper.Tests
 			VirtualDirInfo info = new VirtualDirInfo();
 			info.VirtualDirName = "upload";
 			info.Path = @"D:\ftp\upload";
+			info.AccessRead = "False";
 			info.AccessWrite = "True";
 			vir.AddVirtualDir(info);
 
@@ -61,16 +62,16 @@ namespace IISHelper.Tests
 			Assert.Equal(new ArrayList { "upload" }, vir.GetVirDirList());
 			VirtualDirInfo read = vir.GetVirtualDirInfo("upload");
 			Assert.Equal(@"D:\ftp\upload", read.Path);
-			Assert.Equal("True", read.AccessRead);
+			Assert.Equal("False", read.AccessRead);
 			Assert.Equal("True", read.AccessWrite);
 
 			info.Path = @"D:\ftp\in";
-			info.AccessRead = "False";
+			info.AccessRead = "True";
 			info.AccessWrite = "False";
 			vir.UpdateVirtualDir(info);
 			read = vir.GetVirtualDirInfo("upload");
 			Assert.Equal(@"D:\ftp\in", read.Path);
-			Assert.Equal("False", read.AccessRead);
+			Assert.Equal("True", read.AccessRead);
 			Assert.Equal("False", read.AccessWrite);
 
 			vir.DeleteVirtualDir("upload");

@@ -121,7 +121,7 @@ namespace IISHelper.Tests
 		}
 
 		[Fact]
-		public void AddFilter_AddsTheFilter_AndASecondCallFails()
+		public void AddFilter_AddsTheFilter_AndASecondOneAfterIt()
 		{
 			web.AddFilter("1", "ASP.NET", @"C:\WINDOWS\Microsoft.NET\Framework\v2.0.50727\aspnet_filter.dll");
 
@@ -129,7 +129,10 @@ namespace IISHelper.Tests
 			Assert.Equal("IIsFilter", filter.SchemaClassName);
 			Assert.Equal(true, filter.Properties["FilterEnabled"].Value);
 			Assert.Equal("ASP.NET", new DirectoryEntry("IIS://localhost/W3SVC/1/Filters").Properties["FilterLoadOrder"].Value);
-			Assert.Throws<Exception>(() => web.AddFilter("1", "Other", @"C:\other.dll"));
+
+			web.AddFilter("1", "Other", @"C:\other.dll");
+			Assert.Equal(@"C:\other.dll", new DirectoryEntry("IIS://localhost/W3SVC/1/Filters/Other").Properties["FilterPath"].Value);
+			Assert.Equal("ASP.NET,Other", new DirectoryEntry("IIS://localhost/W3SVC/1/Filters").Properties["FilterLoadOrder"].Value);
 		}
 	}
 }

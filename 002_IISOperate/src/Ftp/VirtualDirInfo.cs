@@ -101,7 +101,7 @@ namespace IISOperate.Ftp
 		/// <summary>
 		/// 写属性字段;
 		/// </summary>
-		private string accessWrite = string.Empty;
+		private string accessWrite = "False";
 
 		/// <summary>
 		/// 写属性；
@@ -132,7 +132,7 @@ namespace IISOperate.Ftp
 		/// <summary>
 		/// 用于表示 读属性;
 		/// </summary>
-		private string accessRead = string.Empty;
+		private string accessRead = "False";
 
 		/// <summary>
 		/// 读属性属性;

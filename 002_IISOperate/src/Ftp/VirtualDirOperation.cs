@@ -69,9 +69,10 @@ namespace IISOperate.Ftp
 				DirectoryEntry vdir = rootFtp.Children.Add(virInfo.VirtualDirName, "IIsFtpVirtualDir");
 				//虚拟目录的物理路径
 				vdir.Properties["Path"][0] =  virInfo.Path;
-				// AccessFlags is given the string "513", and AccessWrite is then set on its own
-				// after it.
+				// AccessFlags is given the string "513", and AccessRead and AccessWrite are then set
+				// on their own after it.
 				vdir.Properties["AccessFlags"][0] = "513";
+				vdir.Properties["AccessRead"][0] =  virInfo.AccessRead;
 				vdir.Properties["AccessWrite"][0] =  virInfo.AccessWrite;
 				vdir.CommitChanges();
 				rootFtp.CommitChanges();	

@@ -715,11 +715,11 @@ namespace IISOperate.Web
 
 				path = "IIS://" + serverName + "/w3svc/" + webSiteID + "/Filters";
 				thisWebSite = new DirectoryEntry("IIS://" + serverName + "/w3svc/" + webSiteID);
-				// Adds a new "Filters" child each call, so a site that already has one is expected
-				// to fail here. FilterLoadOrder is set to this single filter name, replacing any
-				// list.
-				Filters = thisWebSite.Children.Add("Filters", "IIsFilters");
-				Filters.Properties["FilterLoadOrder"][0] = theFilterName;
+				// The site's "Filters" node is used where it exists and added otherwise, and the
+				// filter name is appended to the comma-separated FilterLoadOrder.
+				Filters = DirectoryEntry.Exists(path) ? new DirectoryEntry(path) : thisWebSite.Children.Add("Filters", "IIsFilters");
+				string loadOrder = Convert.ToString(Filters.Properties["FilterLoadOrder"].Value);
+				Filters.Properties["FilterLoadOrder"][0] = loadOrder == string.Empty ? theFilterName : loadOrder + "," + theFilterName;
 				Filters.CommitChanges();
 				newFilter = Filters.Children.Add(theFilterName, "IIsFilter");
 				newFilter.Properties["FilterDescription"][0] = theFilterName;
