@@ -39,8 +39,12 @@ namespace IISOperate
 				myController.Status==ServiceControllerStatus.StartPending)
 			{
 				// Start returns without waiting, so the sc.exe calls may run before iisadmin is
-				// up; each launches a separate process whose result is not checked.
-				myController.Start();
+				// up; each launches a separate process whose result is not checked. Start is for a
+				// stopped service only: a paused one is continued, and a pending one left to finish.
+				if(myController.Status==ServiceControllerStatus.Stopped)
+					myController.Start();
+				else if(myController.Status==ServiceControllerStatus.Paused)
+					myController.Continue();
                 //启动FTP
                 System.Diagnostics.Process.Start("sc.exe", " start MSFtpsvc"); 
                 //启动WEB

@@ -13,7 +13,7 @@ namespace System.DirectoryServices
 	/// One metabase key, named by a path such as IIS://localhost/W3SVC/1/ROOT. It is bound on each
 	/// use, so a missing key throws then and not here.
 	/// </summary>
-	public class DirectoryEntry
+	public class DirectoryEntry : IDisposable
 	{
 		internal readonly string server;
 		internal readonly string keyPath;
@@ -51,6 +51,13 @@ namespace System.DirectoryServices
 					return false;
 				}
 			});
+		}
+
+		/// <summary>
+		/// Nothing to release: the metabase file is opened and closed on each use.
+		/// </summary>
+		public void Dispose()
+		{
 		}
 
 		internal XElement Bind(XElement root)

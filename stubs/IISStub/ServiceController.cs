@@ -37,6 +37,11 @@ namespace System.ServiceProcess
 			Metabase.Change(root => Metabase.SetState(Metabase.Service(root, name), "Running"));
 		}
 
+		public void Continue()
+		{
+			Start();
+		}
+
 		/// <summary>
 		/// Stops the service and the services that depend on it.
 		/// </summary>

@@ -201,12 +201,14 @@ namespace IISOperate.AppPool
 			try
 			{
 				DirectoryEntry AppPoolEntry = appPool.Children.Find(appPoolName,"IIsApplicationPool");
+				AppPoolEntry.Dispose();
 				flag = true;
 			}
 			catch
 			{
 				flag = false;
 			}
+			appPool.Dispose();
 			return flag;
 		}
 
@@ -292,11 +294,13 @@ namespace IISOperate.AppPool
 		{
 			try
 			{
-				DirectoryEntry AppPools = new DirectoryEntry("IIS://" + serverName + "/W3SVC/AppPools/" + AppPoolName);
-				// AppPoolState comes back as a boxed int, and the cast fails if the property is
-				// missing or has another type.
-				int AppPoolNum = (int)AppPools.Invoke("Get", new Object[] { "AppPoolState" });
-				return AppPoolNum;
+				using(DirectoryEntry AppPools = new DirectoryEntry("IIS://" + serverName + "/W3SVC/AppPools/" + AppPoolName))
+				{
+					// AppPoolState comes back as a boxed int, and the cast fails if the property is
+					// missing or has another type.
+					int AppPoolNum = (int)AppPools.Invoke("Get", new Object[] { "AppPoolState" });
+					return AppPoolNum;
+				}
 			}
 			catch (Exception ex)
 			{

@@ -244,10 +244,12 @@ namespace IISOperate.Ftp
 		{
 			try
 			{
-				DirectoryEntry FtpSite = new DirectoryEntry("IIS://" + serverName + "/MSFTPSVC/" + webSiteID);
-				// ServerState comes back boxed as an int and is cast straight to int.
-				int FtpState = (int)FtpSite.Invoke("Get", new Object[] { "ServerState" });
-				return FtpState;
+				using(DirectoryEntry FtpSite = new DirectoryEntry("IIS://" + serverName + "/MSFTPSVC/" + webSiteID))
+				{
+					// ServerState comes back boxed as an int and is cast straight to int.
+					int FtpState = (int)FtpSite.Invoke("Get", new Object[] { "ServerState" });
+					return FtpState;
+				}
 			}
 			catch (Exception ex)
 			{

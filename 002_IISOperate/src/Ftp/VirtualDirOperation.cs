@@ -216,12 +216,14 @@ namespace IISOperate.Ftp
 			{
 				// Any error from Find, including a missing site or ROOT, means "does not exist".
 				DirectoryEntry vdir = rootFtp.Children.Find(virtualDirName,"IIsFtpVirtualDir");
+				vdir.Dispose();
 				flag = true;
 			}
 			catch
 			{
 				flag = false;
 			}
+			rootFtp.Dispose();
 			return flag;
 		}
 
@@ -244,7 +246,9 @@ namespace IISOperate.Ftp
 				{
 					AL.Add(child.Name);
 				}
+				child.Dispose();
 			}
+			rootFtp.Dispose();
 			return AL;
 		}
 	}

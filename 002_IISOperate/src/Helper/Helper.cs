@@ -28,6 +28,7 @@ namespace IISOperate.Helper
 				// A uint modulo 33 is used, so the lowest residues are very slightly more likely.
 				randomNum+=characterArray[BitConverter.ToUInt32(buffer, 0) % (uint)characterArray.Length];
 			}
+			randomObj.Dispose();
 			return randomNum;
 		}
 	}

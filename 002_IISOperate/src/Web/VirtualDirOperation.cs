@@ -462,12 +462,14 @@ namespace IISOperate.Web
             try
             {
                 DirectoryEntry dirSite = entRoot.Children.Find(virtualDirName,"IIsWebVirtualDir");
+                dirSite.Dispose();
                 Exists=true;
             }
             catch
             {			
                 Exists = false;
             }
+            entRoot.Dispose();
             return Exists;
         }
 
@@ -485,7 +487,9 @@ namespace IISOperate.Web
             {	
                 if(dir.SchemaClassName == "IIsWebVirtualDir")
                     al.Add(dir.Name);		
+                dir.Dispose();
             }
+            entRoot.Dispose();
             return al;
         }
 
