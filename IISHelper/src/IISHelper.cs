@@ -203,7 +203,7 @@ namespace IISHelper
 			this.btnReStartIIS.Name = "btnReStartIIS";
 			this.btnReStartIIS.TabIndex = 10;
 			this.btnReStartIIS.Text = "重启IIS";
-			this.btnReStartIIS.Click += new System.EventHandler(this.btnIISStart_Click);
+			this.btnReStartIIS.Click += new System.EventHandler(this.btnReStartIIS_Click);
 			// 
 			// btnStartIIS
 			// 
@@ -211,7 +211,7 @@ namespace IISHelper
 			this.btnStartIIS.Name = "btnStartIIS";
 			this.btnStartIIS.TabIndex = 9;
 			this.btnStartIIS.Text = "启动IIS";
-			this.btnStartIIS.Click += new System.EventHandler(this.btnIISReStart_Click);
+			this.btnStartIIS.Click += new System.EventHandler(this.btnStartIIS_Click);
 			// 
 			// btnStopIIS
 			// 
@@ -219,7 +219,7 @@ namespace IISHelper
 			this.btnStopIIS.Name = "btnStopIIS";
 			this.btnStopIIS.TabIndex = 8;
 			this.btnStopIIS.Text = "停止IIS";
-			this.btnStopIIS.Click += new System.EventHandler(this.btnIISstop_Click);
+			this.btnStopIIS.Click += new System.EventHandler(this.btnStopIIS_Click);
 			// 
 			// dgFtp
 			// 
@@ -599,7 +599,7 @@ namespace IISHelper
 				this.statusBarPanel.Text = str;
 		}
 
-		private void btnIISstop_Click(object sender, System.EventArgs e)
+		private void btnStopIIS_Click(object sender, System.EventArgs e)
 		{
 			SetStateText( "正在停止IIS...");
 			ControlIIS cIIS = new ControlIIS();
@@ -607,7 +607,7 @@ namespace IISHelper
 
 			SetStateText( "IIS已经停止!");
 		}
-		private void btnIISStart_Click(object sender, System.EventArgs e)
+		private void btnReStartIIS_Click(object sender, System.EventArgs e)
 		{
 			SetStateText( "正在重新启动IIS...");
 			ControlIIS cIIS = new ControlIIS();
@@ -615,7 +615,7 @@ namespace IISHelper
 
 			SetStateText( "IIS已经重新启动!");
 		}
-		private void btnIISReStart_Click(object sender, System.EventArgs e)
+		private void btnStartIIS_Click(object sender, System.EventArgs e)
 		{
 			SetStateText( "正在启动IIS...");
 			ControlIIS cIIS = new ControlIIS();
