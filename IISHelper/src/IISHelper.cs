@@ -21,7 +21,7 @@ namespace IISHelper
 		/// This thread runs one pass of chkIISStates at a time, and is replaced only after it has
 		/// stopped or been aborted.
 		/// </summary>
-		private Thread chkRuning;
+		private Thread chkRunning;
 		private AppConfig appConfig  = new AppConfig();
 
 		AppPoolOperation  app = new AppPoolOperation();
@@ -51,7 +51,7 @@ namespace IISHelper
 		private System.Windows.Forms.Label lblIISChkTime;
 		private System.Windows.Forms.NumericUpDown numReStartTime;
 		private System.Windows.Forms.NumericUpDown numChkTime;
-		private System.Windows.Forms.CheckBox ckbWebStie;
+		private System.Windows.Forms.CheckBox ckbWebSite;
 		private System.Windows.Forms.CheckBox ckbReStartIIS;
 		private System.Windows.Forms.StatusBar statusBar1;
 		private System.Windows.Forms.StatusBarPanel statusBarPanel;
@@ -121,7 +121,7 @@ namespace IISHelper
 			this.lblIISChkTime = new System.Windows.Forms.Label();
 			this.numReStartTime = new System.Windows.Forms.NumericUpDown();
 			this.numChkTime = new System.Windows.Forms.NumericUpDown();
-			this.ckbWebStie = new System.Windows.Forms.CheckBox();
+			this.ckbWebSite = new System.Windows.Forms.CheckBox();
 			this.ckbReStartIIS = new System.Windows.Forms.CheckBox();
 			this.statusBar1 = new System.Windows.Forms.StatusBar();
 			this.statusBarPanel = new System.Windows.Forms.StatusBarPanel();
@@ -264,7 +264,7 @@ namespace IISHelper
 			this.gbAction.Controls.Add(this.lblIISChkTime);
 			this.gbAction.Controls.Add(this.numReStartTime);
 			this.gbAction.Controls.Add(this.numChkTime);
-			this.gbAction.Controls.Add(this.ckbWebStie);
+			this.gbAction.Controls.Add(this.ckbWebSite);
 			this.gbAction.Controls.Add(this.ckbReStartIIS);
 			this.gbAction.Location = new System.Drawing.Point(16, 192);
 			this.gbAction.Name = "gbAction";
@@ -397,13 +397,13 @@ namespace IISHelper
 																	 0,
 																	 0});
 			// 
-			// ckbWebStie
+			// ckbWebSite
 			// 
-			this.ckbWebStie.Location = new System.Drawing.Point(559, 18);
-			this.ckbWebStie.Name = "ckbWebStie";
-			this.ckbWebStie.Size = new System.Drawing.Size(75, 24);
-			this.ckbWebStie.TabIndex = 26;
-			this.ckbWebStie.Text = " 检测WEB";
+			this.ckbWebSite.Location = new System.Drawing.Point(559, 18);
+			this.ckbWebSite.Name = "ckbWebSite";
+			this.ckbWebSite.Size = new System.Drawing.Size(75, 24);
+			this.ckbWebSite.TabIndex = 26;
+			this.ckbWebSite.Text = " 检测WEB";
 			// 
 			// ckbReStartIIS
 			// 
@@ -516,11 +516,11 @@ namespace IISHelper
 			DialogResult result=MessageBox.Show("确认关闭程序吗？","确认退出并关闭当前程序吗？",MessageBoxButtons.YesNo,MessageBoxIcon.Question); 
 			if(result==DialogResult.Yes)
 			{
-				if(this.chkRuning!=null)
+				if(this.chkRunning!=null)
 				{
 					// On a confirmed close, the running check is aborted so it does not keep
 					// restarting services after the window is gone.
-					this.chkRuning.Abort();
+					this.chkRunning.Abort();
 				}
 				
 			}
@@ -638,9 +638,9 @@ namespace IISHelper
 			this.numChkTime.Value = appConfig.ChkTime;
 			// A flag value of 1 means on. Any other value clears the check box.
 			if( appConfig.ChkWeb == 1)
-				this.ckbWebStie.Checked = true;
+				this.ckbWebSite.Checked = true;
 			else
-				this.ckbWebStie.Checked = false;
+				this.ckbWebSite.Checked = false;
 
 			if( appConfig.ChkFtp == 1)
 				this.ckbFtpSite.Checked = true;
@@ -671,7 +671,7 @@ namespace IISHelper
 			// start.
 			this.appConfig.ChkTime =  Convert.ToInt32(  this.numChkTime.Value );
 
-			if( this.ckbWebStie.Checked)
+			if( this.ckbWebSite.Checked)
 				appConfig.ChkWeb = 1;
 			else
 				appConfig.ChkWeb = 0;
@@ -732,11 +732,11 @@ namespace IISHelper
 				{
 					// If the previous check thread is still running, nothing starts and the timer
 					// stays off until that thread has stopped or been aborted.
-					if( this.chkRuning != null)
+					if( this.chkRunning != null)
 					{
 						//线程状态为已停止时
-						if( this.chkRuning.ThreadState == System.Threading.ThreadState.Stopped
-							|| chkRuning.ThreadState == System.Threading.ThreadState.Aborted)
+						if( this.chkRunning.ThreadState == System.Threading.ThreadState.Stopped
+							|| chkRunning.ThreadState == System.Threading.ThreadState.Aborted)
 						{
 							// A new timer is built on every start because stopping disposes the
 							// old one.
@@ -775,13 +775,13 @@ namespace IISHelper
 				{
 					// The check thread is aborted only in these states. A thread that has already
 					// finished is left alone.
-					if( this.chkRuning != null)
+					if( this.chkRunning != null)
 					{
 						//线程状态为Running 或者 WaitSleepJoin 或者 Suspended 或者 SuspendRequested
-						if(this.chkRuning.ThreadState == System.Threading.ThreadState.Running 
-							|| chkRuning.ThreadState == System.Threading.ThreadState.WaitSleepJoin 
-							|| chkRuning.ThreadState == System.Threading.ThreadState.Suspended 
-							|| chkRuning.ThreadState == System.Threading.ThreadState.SuspendRequested)
+						if(this.chkRunning.ThreadState == System.Threading.ThreadState.Running 
+							|| chkRunning.ThreadState == System.Threading.ThreadState.WaitSleepJoin 
+							|| chkRunning.ThreadState == System.Threading.ThreadState.Suspended 
+							|| chkRunning.ThreadState == System.Threading.ThreadState.SuspendRequested)
 						{
 							this.chkEnd();
 						}
@@ -809,11 +809,11 @@ namespace IISHelper
 
 			// A new check thread is started only when none exists or the last one has finished. A
 			// tick that arrives while a check is still running only refreshes the lists.
-			if( chkRuning ==null || chkRuning.ThreadState == System.Threading.ThreadState.Aborted
-				||chkRuning.ThreadState == System.Threading.ThreadState.Stopped)
+			if( chkRunning ==null || chkRunning.ThreadState == System.Threading.ThreadState.Aborted
+				||chkRunning.ThreadState == System.Threading.ThreadState.Stopped)
 			{
-				this.chkRuning = new System.Threading.Thread( new System.Threading.ThreadStart(this.chkIISStates));
-				this.chkRuning.Start();
+				this.chkRunning = new System.Threading.Thread( new System.Threading.ThreadStart(this.chkIISStates));
+				this.chkRunning.Start();
 			}
 		}
 		
@@ -822,7 +822,7 @@ namespace IISHelper
 		/// </summary>
 		public void chkEnd()
 		{
-			this.chkRuning.Abort();
+			this.chkRunning.Abort();
 		}
 
 		/// <summary>
@@ -844,7 +844,7 @@ namespace IISHelper
 				for( int appIdx = 0 ; appIdx < dtApp.Rows.Count ; appIdx ++)
 				{
 					//记录开始时间
-					DateTime dtValueStar = System.DateTime.Now;
+					DateTime dtValueStart = System.DateTime.Now;
 
 					//如果状态为Stopping或者为Stopped时
 					if( (int)dtApp.Rows[appIdx]["AppPoolState"] == 4 || (int)dtApp.Rows[appIdx]["AppPoolState"] == 3)
@@ -858,14 +858,14 @@ namespace IISHelper
 							if( appChkIdx>0)
 							{
 								// This loop waits until ReStartTime seconds have passed since
-								// dtValueStar. The first attempt runs at once, and each failed
-								// attempt resets dtValueStar. With ReStartNum 3 and ReStartTime
+								// dtValueStart. The first attempt runs at once, and each failed
+								// attempt resets dtValueStart. With ReStartNum 3 and ReStartTime
 								// 15, attempts run at about 0, 15 and 30 seconds.
 								while(true)
 								{
 									DateTime dtValueEnd = System.DateTime.Now;
 									//判断第一次执行失败后距离启动时间间隔是否满足设置的时间
-									if( (dtValueEnd - dtValueStar).TotalSeconds >= this.appConfig.ReStartTime)
+									if( (dtValueEnd - dtValueStart).TotalSeconds >= this.appConfig.ReStartTime)
 									{
 										break;
 									}
@@ -878,7 +878,7 @@ namespace IISHelper
 							int nState = app.GetAppPoolState(dtApp.Rows[appIdx]["AppPoolName"].ToString());
 							if( nState == 4 || nState == 3 )
 							{
-								dtValueStar = System.DateTime.Now;
+								dtValueStart = System.DateTime.Now;
 							}
 							else
 							{
@@ -917,7 +917,7 @@ namespace IISHelper
 				for( int webIdx = 0 ; webIdx < dtWeb.Rows.Count ; webIdx ++)
 				{
 					//记录开始时间
-					DateTime dtValueStar = System.DateTime.Now;
+					DateTime dtValueStart = System.DateTime.Now;
 					// For web sites, 5 (Pausing) and 6 (Paused) count as faults too, as well as 3
 					// and 4.
 					if( (int)dtWeb.Rows[webIdx]["SiteState"] == 6 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 5 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 4 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 3)
@@ -937,7 +937,7 @@ namespace IISHelper
 								{
 									DateTime dtValueEnd = System.DateTime.Now;
 									//判断第一次执行失败后距离启动时间间隔是否满足设置的时间
-									if( (dtValueEnd - dtValueStar).TotalSeconds >= this.appConfig.ReStartTime)
+									if( (dtValueEnd - dtValueStart).TotalSeconds >= this.appConfig.ReStartTime)
 									{
 										break;
 									}
@@ -947,7 +947,7 @@ namespace IISHelper
 							int nState = this.web.GetWebSiteState(dtWeb.Rows[webIdx]["SiteID"].ToString());
 							if( nState == 6 ||nState == 5 ||nState == 4 ||nState == 3 )
 							{
-								dtValueStar = System.DateTime.Now;
+								dtValueStart = System.DateTime.Now;
 							}
 							else
 							{
@@ -984,7 +984,7 @@ namespace IISHelper
 				for( int ftpIdx = 0 ; ftpIdx < dtFTP.Rows.Count ; ftpIdx ++)
 				{
 					//记录开始时间
-					DateTime dtValueStar = System.DateTime.Now;
+					DateTime dtValueStart = System.DateTime.Now;
 					// The FTP sites use the same fault states as web sites: 3, 4, 5 and 6.
 					if( (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 6 
 						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 5 
@@ -1006,7 +1006,7 @@ namespace IISHelper
 								{
 									DateTime dtValueEnd = System.DateTime.Now;
 									//判断第一次执行失败后距离启动时间间隔是否满足设置的时间
-									if( (dtValueEnd - dtValueStar).TotalSeconds >= this.appConfig.ReStartTime)
+									if( (dtValueEnd - dtValueStart).TotalSeconds >= this.appConfig.ReStartTime)
 									{
 										break;
 									}
@@ -1019,7 +1019,7 @@ namespace IISHelper
 							int nState = this.ftp.GetFtpSiteState(dtFTP.Rows[ftpIdx]["FtpServerID"].ToString());
 							if( nState == 6 ||nState == 5 ||nState == 4 ||nState == 3 )
 							{
-								dtValueStar = System.DateTime.Now;
+								dtValueStart = System.DateTime.Now;
 							}
 							else
 							{

@@ -37,7 +37,7 @@ namespace IISHelper.Tests
 		/// </summary>
 		void Options(bool web, bool ftp, bool app, int reStartNum, bool reStartIIS)
 		{
-			Field<CheckBox>("ckbWebStie").Checked = web;
+			Field<CheckBox>("ckbWebSite").Checked = web;
 			Field<CheckBox>("ckbFtpSite").Checked = ftp;
 			Field<CheckBox>("ckbAppPool").Checked = app;
 			Field<NumericUpDown>("numReStart").Value = reStartNum;
@@ -118,7 +118,7 @@ namespace IISHelper.Tests
 			try
 			{
 				form.chkStart(null, EventArgs.Empty);
-				Thread pass = Field<Thread>("chkRuning");
+				Thread pass = Field<Thread>("chkRunning");
 				Assert.NotEqual(Thread.CurrentThread, pass);
 				Assert.True(pass.Join(30000));
 			}
