@@ -53,14 +53,14 @@ namespace IISHelper
 		private System.Windows.Forms.NumericUpDown numChkTime;
 		private System.Windows.Forms.CheckBox ckbWebSite;
 		private System.Windows.Forms.CheckBox ckbReStartIIS;
-		private System.Windows.Forms.StatusBar statusBar1;
+		private System.Windows.Forms.StatusBar statusBar;
 		private System.Windows.Forms.StatusBarPanel statusBarPanel;
 		private System.Windows.Forms.Timer timerMain;
 		private System.Windows.Forms.ContextMenu menu_Notify;
 		private System.Windows.Forms.NotifyIcon notifyIcon;
-		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.MenuItem menuItem2;
-		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem menuItem_Show;
+		private System.Windows.Forms.MenuItem menuItem_Hide;
+		private System.Windows.Forms.MenuItem menuItem_Exit;
 		/// <summary>
 		/// 必需的设计器变量。
 		/// </summary>
@@ -123,14 +123,14 @@ namespace IISHelper
 			this.numChkTime = new System.Windows.Forms.NumericUpDown();
 			this.ckbWebSite = new System.Windows.Forms.CheckBox();
 			this.ckbReStartIIS = new System.Windows.Forms.CheckBox();
-			this.statusBar1 = new System.Windows.Forms.StatusBar();
+			this.statusBar = new System.Windows.Forms.StatusBar();
 			this.statusBarPanel = new System.Windows.Forms.StatusBarPanel();
 			this.timerMain = new System.Windows.Forms.Timer(this.components);
 			this.menu_Notify = new System.Windows.Forms.ContextMenu();
 			this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.menuItem_Show = new System.Windows.Forms.MenuItem();
+			this.menuItem_Hide = new System.Windows.Forms.MenuItem();
+			this.menuItem_Exit = new System.Windows.Forms.MenuItem();
 			((System.ComponentModel.ISupportInitialize)(this.dgWeb)).BeginInit();
 			this.gbOpr.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.dgFtp)).BeginInit();
@@ -413,15 +413,15 @@ namespace IISHelper
 			this.ckbReStartIIS.TabIndex = 27;
 			this.ckbReStartIIS.Text = " 重启IIS服务,在重启次数使用完毕后";
 			// 
-			// statusBar1
+			// statusBar
 			// 
-			this.statusBar1.Location = new System.Drawing.Point(0, 391);
-			this.statusBar1.Name = "statusBar1";
-			this.statusBar1.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
+			this.statusBar.Location = new System.Drawing.Point(0, 391);
+			this.statusBar.Name = "statusBar";
+			this.statusBar.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
 																						  this.statusBarPanel});
-			this.statusBar1.ShowPanels = true;
-			this.statusBar1.Size = new System.Drawing.Size(760, 22);
-			this.statusBar1.TabIndex = 28;
+			this.statusBar.ShowPanels = true;
+			this.statusBar.Size = new System.Drawing.Size(760, 22);
+			this.statusBar.TabIndex = 28;
 			// 
 			// statusBarPanel
 			// 
@@ -431,9 +431,9 @@ namespace IISHelper
 			// menu_Notify
 			// 
 			this.menu_Notify.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																						this.menuItem1,
-																						this.menuItem2,
-																						this.menuItem3});
+																						this.menuItem_Show,
+																						this.menuItem_Hide,
+																						this.menuItem_Exit});
 			// 
 			// notifyIcon
 			// 
@@ -443,29 +443,29 @@ namespace IISHelper
 			this.notifyIcon.Visible = true;
 			this.notifyIcon.DoubleClick += new System.EventHandler(this.notifyIcon_DoubleClick);
 			// 
-			// menuItem1
+			// menuItem_Show
 			// 
-			this.menuItem1.Index = 0;
-			this.menuItem1.Text = "显示";
-			this.menuItem1.Click += new System.EventHandler(this.menuItem_Show_Click);
+			this.menuItem_Show.Index = 0;
+			this.menuItem_Show.Text = "显示";
+			this.menuItem_Show.Click += new System.EventHandler(this.menuItem_Show_Click);
 			// 
-			// menuItem2
+			// menuItem_Hide
 			// 
-			this.menuItem2.Index = 1;
-			this.menuItem2.Text = "隐藏";
-			this.menuItem2.Click += new System.EventHandler(this.menuItem_Hide_Click);
+			this.menuItem_Hide.Index = 1;
+			this.menuItem_Hide.Text = "隐藏";
+			this.menuItem_Hide.Click += new System.EventHandler(this.menuItem_Hide_Click);
 			// 
-			// menuItem3
+			// menuItem_Exit
 			// 
-			this.menuItem3.Index = 2;
-			this.menuItem3.Text = "退出";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem_Exit_Click);
+			this.menuItem_Exit.Index = 2;
+			this.menuItem_Exit.Text = "退出";
+			this.menuItem_Exit.Click += new System.EventHandler(this.menuItem_Exit_Click);
 			// 
 			// IISHelper
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 14);
 			this.ClientSize = new System.Drawing.Size(760, 413);
-			this.Controls.Add(this.statusBar1);
+			this.Controls.Add(this.statusBar);
 			this.Controls.Add(this.dgWeb);
 			this.Controls.Add(this.lblIISStates);
 			this.Controls.Add(this.gbOpr);
