@@ -847,7 +847,7 @@ namespace IISHelper
 					DateTime dtValueStart = System.DateTime.Now;
 
 					//如果状态为Stopping或者为Stopped时
-					if( (int)dtApp.Rows[appIdx]["AppPoolState"] == 4 || (int)dtApp.Rows[appIdx]["AppPoolState"] == 3)
+					if( (int)dtApp.Rows[appIdx]["AppPoolState"] == (int)AppPoolStates.STOPPED || (int)dtApp.Rows[appIdx]["AppPoolState"] == (int)AppPoolStates.STOPPING)
 					{
 						this.SetStateText("池："+ dtApp.Rows[appIdx]["AppPoolName"].ToString() +"，出现异常...");
 						//循环进行处理
@@ -876,7 +876,7 @@ namespace IISHelper
 							// fault state counts as a failed attempt, and the interval restarts
 							// from now.
 							int nState = app.GetAppPoolState(dtApp.Rows[appIdx]["AppPoolName"].ToString());
-							if( nState == 4 || nState == 3 )
+							if( nState == (int)AppPoolStates.STOPPED || nState == (int)AppPoolStates.STOPPING )
 							{
 								dtValueStart = System.DateTime.Now;
 							}
@@ -890,7 +890,7 @@ namespace IISHelper
 						// The state is read again after the retries. With ReStartNum 0 no start is
 						// tried, and a faulty pool goes straight to the IIS restart decision.
 						int state = app.GetAppPoolState(dtApp.Rows[appIdx]["AppPoolName"].ToString());
-						if( state == 4 || state == 3 )
+						if( state == (int)AppPoolStates.STOPPED || state == (int)AppPoolStates.STOPPING )
 						{
 							//判断重新启动IIS
 							if( appConfig.IsReStartIIS == 1)
@@ -920,7 +920,7 @@ namespace IISHelper
 					DateTime dtValueStart = System.DateTime.Now;
 					// For web sites, 5 (Pausing) and 6 (Paused) count as faults too, as well as 3
 					// and 4.
-					if( (int)dtWeb.Rows[webIdx]["SiteState"] == 6 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 5 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 4 ||(int)dtWeb.Rows[webIdx]["SiteState"] == 3)
+					if( (int)dtWeb.Rows[webIdx]["SiteState"] == (int)WebSiteStates.PAUSED ||(int)dtWeb.Rows[webIdx]["SiteState"] == (int)WebSiteStates.PAUSING ||(int)dtWeb.Rows[webIdx]["SiteState"] == (int)WebSiteStates.STOPPED ||(int)dtWeb.Rows[webIdx]["SiteState"] == (int)WebSiteStates.STOPPING)
 					{
 						this.SetStateText("Web站点："+dtWeb.Rows[webIdx]["SiteName"].ToString()+"，出现异常...");
 
@@ -945,7 +945,7 @@ namespace IISHelper
 							}
 							this.web.StartWebSite(dtWeb.Rows[webIdx]["SiteID"].ToString());
 							int nState = this.web.GetWebSiteState(dtWeb.Rows[webIdx]["SiteID"].ToString());
-							if( nState == 6 ||nState == 5 ||nState == 4 ||nState == 3 )
+							if( nState == (int)WebSiteStates.PAUSED ||nState == (int)WebSiteStates.PAUSING ||nState == (int)WebSiteStates.STOPPED ||nState == (int)WebSiteStates.STOPPING )
 							{
 								dtValueStart = System.DateTime.Now;
 							}
@@ -957,7 +957,7 @@ namespace IISHelper
 						}
 						
 						int state = this.web.GetWebSiteState(dtWeb.Rows[webIdx]["SiteID"].ToString());
-						if( state == 6 ||state == 5 ||state == 4 ||state == 3 )
+						if( state == (int)WebSiteStates.PAUSED ||state == (int)WebSiteStates.PAUSING ||state == (int)WebSiteStates.STOPPED ||state == (int)WebSiteStates.STOPPING )
 						{
 							//判断重新启动IIS
 							if( appConfig.IsReStartIIS == 1)
@@ -986,10 +986,10 @@ namespace IISHelper
 					//记录开始时间
 					DateTime dtValueStart = System.DateTime.Now;
 					// The FTP sites use the same fault states as web sites: 3, 4, 5 and 6.
-					if( (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 6 
-						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 5 
-						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 4 
-						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == 3)
+					if( (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == (int)FtpSiteStates.PAUSED 
+						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == (int)FtpSiteStates.PAUSING 
+						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == (int)FtpSiteStates.STOPPED 
+						|| (int)dtFTP.Rows[ftpIdx]["FtpServerState"] == (int)FtpSiteStates.STOPPING)
 					{
 						this.SetStateText("Ftp站点："+dtFTP.Rows[ftpIdx]["FtpServerName"].ToString()+"，出现异常...");
 
@@ -1017,7 +1017,7 @@ namespace IISHelper
 							//开始处理异常
 							this.ftp.StartFtpSite(dtFTP.Rows[ftpIdx]["FtpServerID"].ToString());
 							int nState = this.ftp.GetFtpSiteState(dtFTP.Rows[ftpIdx]["FtpServerID"].ToString());
-							if( nState == 6 ||nState == 5 ||nState == 4 ||nState == 3 )
+							if( nState == (int)FtpSiteStates.PAUSED ||nState == (int)FtpSiteStates.PAUSING ||nState == (int)FtpSiteStates.STOPPED ||nState == (int)FtpSiteStates.STOPPING )
 							{
 								dtValueStart = System.DateTime.Now;
 							}
@@ -1030,7 +1030,7 @@ namespace IISHelper
 
 						int state = this.ftp.GetFtpSiteState(dtFTP.Rows[ftpIdx]["FtpServerID"].ToString());
 						if(
-							state == 6 ||state == 5||state == 4||state == 3 )
+							state == (int)FtpSiteStates.PAUSED ||state == (int)FtpSiteStates.PAUSING||state == (int)FtpSiteStates.STOPPED||state == (int)FtpSiteStates.STOPPING )
 						{
 							//判断重新启动IIS
 							if( appConfig.IsReStartIIS == 1)

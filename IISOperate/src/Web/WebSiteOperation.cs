@@ -559,13 +559,13 @@ namespace IISOperate.Web
 				string getState = string.Empty;
 				switch (WebSiteState) 
 				{ 
-					case 1: getState = "STARTING";break;//继续挂起(2) 
-					case 2: getState = "STARTED";break; //运行中(正常) 
-					case 3: getState = "STOPPING";break;//暂停中 
-					case 4: getState = "STOPPED";break; //已暂停（停止） 
-					case 5: getState = "PAUSING";break; //正在启动中(挂起) 
-					case 6: getState = "PAUSED";break; //已挂起(正在开启) 
-					case 7: getState = "CONTINUING";break;//正在继续挂起(3) 
+					case (int)WebSiteStates.STARTING: getState = "STARTING";break;//继续挂起(2) 
+					case (int)WebSiteStates.STARTED: getState = "STARTED";break; //运行中(正常) 
+					case (int)WebSiteStates.STOPPING: getState = "STOPPING";break;//暂停中 
+					case (int)WebSiteStates.STOPPED: getState = "STOPPED";break; //已暂停（停止） 
+					case (int)WebSiteStates.PAUSING: getState = "PAUSING";break; //正在启动中(挂起) 
+					case (int)WebSiteStates.PAUSED: getState = "PAUSED";break; //已挂起(正在开启) 
+					case (int)WebSiteStates.CONTINUING: getState = "CONTINUING";break;//正在继续挂起(3) 
 					default: getState = "UnKnow";break; 
 				} 
 				return getState; 
