@@ -167,7 +167,7 @@ namespace IISOperate.AppPool
 
 				// This lookup confirms that the child exists as an IIsApplicationPool, while the
 				// actual removal goes through the parent's Delete method below.
-				DirectoryEntry AppPools = appPool.Children.Find(appPoolName,"IIsApplicationPool");
+				appPool.Children.Find(appPoolName,"IIsApplicationPool");
 			
 				//删除该应用程序池
 				object[] apppool = new object[2];
@@ -241,8 +241,8 @@ namespace IISOperate.AppPool
 					if (child.SchemaClassName == "IIsApplicationPool")
 					{
 						DataRow dataRow = AppPoolTable.NewRow();        
-						dataRow["AppPoolName"] = child.Name.ToString() ;
-						dataRow["AppPoolState"] = GetAppPoolState(child.Name.ToString());
+						dataRow["AppPoolName"] = child.Name ;
+						dataRow["AppPoolState"] = GetAppPoolState(child.Name);
 						AppPoolTable.Rows.Add (dataRow) ; 
 					}
 				}
@@ -268,7 +268,7 @@ namespace IISOperate.AppPool
 				{
 					if (child.SchemaClassName == "IIsApplicationPool")
 					{
-						AppPoolList +=child.Name.ToString() + ",";
+						AppPoolList +=child.Name + ",";
 					}
 				}
 				// The trailing comma is trimmed; when there are no pools, an empty string is
@@ -298,8 +298,7 @@ namespace IISOperate.AppPool
 				{
 					// AppPoolState comes back as a boxed int, and the cast fails if the property is
 					// missing or has another type.
-					int AppPoolNum = (int)AppPools.Invoke("Get", new Object[] { "AppPoolState" });
-					return AppPoolNum;
+					return (int)AppPools.Invoke("Get", new Object[] { "AppPoolState" });
 				}
 			}
 			catch (Exception ex)

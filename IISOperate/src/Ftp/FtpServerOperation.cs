@@ -115,7 +115,6 @@ namespace IISOperate.Ftp
 		private string GetNewSiteID()
 		{
 			ArrayList AL = new ArrayList();
-			string siteID;
 			
 			//站点的调用路径
 			DirectoryEntry FtpServer = new DirectoryEntry("IIS://" + serverName + "/MSFTPSVC");
@@ -126,8 +125,7 @@ namespace IISOperate.Ftp
 				{
 					// Every IIsFtpServer child name must parse as an int, or Convert.ToInt32
 					// throws and creation fails.
-					siteID=child.Name.ToString();
-					AL.Add(Convert.ToInt32(siteID));
+					AL.Add(Convert.ToInt32(child.Name));
 				}
 			}
 			// The list has to be sorted so the single pass below finds the first gap. For ids
@@ -188,7 +186,7 @@ namespace IISOperate.Ftp
 							// This throws when ServerComment is missing, which ends the listing
 							// early through the empty catch.
 							dataRow["FtpServerName"] =child.Properties["ServerComment"][0].ToString() ;
-							dataRow["FtpServerState"] =GetFtpSiteState(child.Name.ToString()) ;
+							dataRow["FtpServerState"] =GetFtpSiteState(child.Name) ;
 							webSiteTable.Rows.Add (dataRow) ; 
 						}
 					}
@@ -220,7 +218,7 @@ namespace IISOperate.Ftp
 				// Find throws when there is no match, so any error reads as "site absent".
 				try
 				{
-					DirectoryEntry FtpSite = FtpServer.Children.Find(webSiteID, "IIsFtpServer");
+					FtpServer.Children.Find(webSiteID, "IIsFtpServer");
 					b = true;
 				}
 				catch
@@ -247,8 +245,7 @@ namespace IISOperate.Ftp
 				using(DirectoryEntry FtpSite = new DirectoryEntry("IIS://" + serverName + "/MSFTPSVC/" + webSiteID))
 				{
 					// ServerState comes back boxed as an int and is cast straight to int.
-					int FtpState = (int)FtpSite.Invoke("Get", new Object[] { "ServerState" });
-					return FtpState;
+					return (int)FtpSite.Invoke("Get", new Object[] { "ServerState" });
 				}
 			}
 			catch (Exception ex)

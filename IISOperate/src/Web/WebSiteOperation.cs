@@ -222,14 +222,12 @@ namespace IISOperate.Web
 		private string GetNewWebSiteID()
 		{
 			ArrayList siteIDArrayList = new ArrayList();
-			string outStr;
 			DirectoryEntry ent = new DirectoryEntry("IIS://" + serverName + "/w3svc");
 			foreach (DirectoryEntry entry in ent.Children)
 			{
 				if(entry.SchemaClassName == "IIsWebServer")
 				{
-					outStr = entry.Name.ToString();
-					siteIDArrayList.Add(Convert.ToInt32(outStr));
+					siteIDArrayList.Add(Convert.ToInt32(entry.Name));
 				}
 			}
 			siteIDArrayList.Sort();
@@ -263,7 +261,7 @@ namespace IISOperate.Web
 				DirectoryEntry de = new DirectoryEntry("IIS://" + serverName + "/w3svc");
 				try
 				{
-					DirectoryEntry iis = de.Children.Find(webSiteID, "IIsWebServer");
+					de.Children.Find(webSiteID, "IIsWebServer");
 					isExist = true;
 				}
 				catch
@@ -291,7 +289,7 @@ namespace IISOperate.Web
 				DirectoryEntry de = new DirectoryEntry("IIS://" + serverName + "/w3svc");
 				try
 				{
-					DirectoryEntry iis = de.Children.Find(webSiteID, "IIsWebServer");
+					de.Children.Find(webSiteID, "IIsWebServer");
 					isExist = true;
 				}
 				catch
@@ -400,7 +398,7 @@ namespace IISOperate.Web
 				// Replaces every binding with the single given one; an empty string is not
 				// rejected.
 				newBindsCollection.Clear(); //去除Web站点中所有的访问标识
-				newBindsCollection.Add((object)serverBindings); //更新站点访问标识
+				newBindsCollection.Add(serverBindings); //更新站点访问标识
 				site.CommitChanges();
 			}
 			catch(Exception e)
@@ -440,7 +438,7 @@ namespace IISOperate.Web
 				}
 				if(!newBindsCollection.Contains(newServerBindings))
 				{
-                    newBindsCollection.Add((object)newServerBindings);//更新站点访问标识
+                    newBindsCollection.Add(newServerBindings);//更新站点访问标识
 				}
 				site.CommitChanges();
 			}
@@ -531,15 +529,11 @@ namespace IISOperate.Web
 		{
 			try
 			{
-				string getState = string.Empty;
-
 				// Does not check existence first; an unknown ID surfaces as the wrapped Exception.
 				DirectoryEntry webSite = new DirectoryEntry("IIS://" + serverName + "/w3svc/" + webSiteID);
 				
 				// Returns the raw ServerState number; FormatWebSiteState turns it into text.
-				int ret = (int)webSite.Invoke("Get", new object[] { "ServerState" }); 
-
-				return ret; 
+				return (int)webSite.Invoke("Get", new object[] { "ServerState" }); 
 			}
 			catch(Exception e)
 			{
@@ -673,7 +667,7 @@ namespace IISOperate.Web
                             DataRow dr = dt.NewRow();
                             dr["SiteID"] = int.Parse(child.Name);
                             dr["SiteName"] = child.Properties["ServerComment"][0].ToString();
-                            dr["SiteState"] = GetWebSiteState(child.Name.ToString());
+                            dr["SiteState"] = GetWebSiteState(child.Name);
                             dt.Rows.Add(dr);
                         }
                     } 
