@@ -163,10 +163,9 @@ namespace IISOperate.Web
                 // AppCreate3 takes the process mode, the application pool id and a flag that
                 // creates the pool if it does not exist; here the mode is 0 and the pool is
                 // created on demand.
-                object[] oPropValue1 = { 0, virInfo.AppPoolName, true };//创建应用程序池
                 //彻底删除锁定 删除本目录,默认应用程序
                 //还有，只要修改AppPool属性（包括下面的代码，不然将会报失败），就会有个Lock属性
-                dirVir.Invoke("AppCreate3", oPropValue1);
+                dirVir.Invoke("AppCreate3", new object[] { 0, virInfo.AppPoolName, true });//创建应用程序池
                 // The application's friendly name is set to the pool name here, not to the
                 // directory name, so after an update the two always match.
                 dirVir.Invoke("put", new object[] { "AppFriendlyName", virInfo.AppPoolName });
@@ -633,7 +632,6 @@ namespace IISOperate.Web
                 }
                 else
                 {
-                    VirtualDirInfo virInfo=new VirtualDirInfo();
                     DirectoryEntry dir = entRoot.Children.Find(virtualDirName,"IIsWebVirtualDir");
                     ArrayList arlScriptMaps=new ArrayList();
                     string str=string.Empty;
@@ -671,10 +669,9 @@ namespace IISOperate.Web
                     {
                         arlScriptMaps.Add(scriptMaps[i].ToString());
                     }
-                    virInfo.ScriptMaps=arlScriptMaps;
                     // ScriptMaps is a multi-valued property, so the whole list is written through
                     // Value as an array rather than into element 0.
-                    dir.Properties["ScriptMaps"].Value = virInfo.ScriptMaps.ToArray();//应用程序
+                    dir.Properties["ScriptMaps"].Value = arlScriptMaps.ToArray();//应用程序
                     dir.CommitChanges();
                 }
             }
@@ -705,7 +702,6 @@ namespace IISOperate.Web
                 }
                 else
                 {
-                    VirtualDirInfo virInfo = new VirtualDirInfo();
                     DirectoryEntry dir = entRoot.Children.Find(virtualDirName, "IIsWebVirtualDir");
                     ArrayList arlScriptMaps = new ArrayList();
                     //先读取是原来的脚本映射，并剔除.net2.0的脚本映射
@@ -745,13 +741,11 @@ namespace IISOperate.Web
                     {
                         arlScriptMaps.Add(scriptMaps[i].ToString());
                     }
-                    virInfo.ScriptMaps = arlScriptMaps;
-                    dir.Properties["ScriptMaps"].Value = virInfo.ScriptMaps.ToArray();//应用程序
+                    dir.Properties["ScriptMaps"].Value = arlScriptMaps.ToArray();//应用程序
 
                     //彻底删除锁定 删除本目录,默认应用程序
                     //还有，只要修改AppPool属性（包括下面的代码，不然将会报失败），就会有个Lock属性
-                    object[] oPropValue1 = { 0, appPoolName, true };//创建应用程序池
-                    dir.Invoke("AppCreate3", oPropValue1);
+                    dir.Invoke("AppCreate3", new object[] { 0, appPoolName, true });//创建应用程序池
                     // As in UpdateVirtualDir, the friendly name becomes the pool name.
                     dir.Invoke("put", new object[] { "AppFriendlyName", appPoolName });
                     dir.CommitChanges();
@@ -783,7 +777,6 @@ namespace IISOperate.Web
                 }
                 else
                 {
-                    VirtualDirInfo virInfo = new VirtualDirInfo();
                     DirectoryEntry dir = entRoot.Children.Find(virtualDirName, "IIsWebVirtualDir");
                     ArrayList arlScriptMaps = new ArrayList();
                     ////先读取是原来的脚本映射，并剔除.net1.1的脚本映射
@@ -822,13 +815,11 @@ namespace IISOperate.Web
                     {
                         arlScriptMaps.Add(scriptMaps[i].ToString());
                     }
-                    virInfo.ScriptMaps = arlScriptMaps;
-                    dir.Properties["ScriptMaps"].Value = virInfo.ScriptMaps.ToArray();//应用程序
+                    dir.Properties["ScriptMaps"].Value = arlScriptMaps.ToArray();//应用程序
 
                     //彻底删除锁定 删除本目录,默认应用程序
                     //还有，只要修改AppPool属性（包括下面的代码，不然将会报失败），就会有个Lock属性
-                    object[] oPropValue1 = { 0, appPoolName, true };//创建应用程序池
-                    dir.Invoke("AppCreate3", oPropValue1);
+                    dir.Invoke("AppCreate3", new object[] { 0, appPoolName, true });//创建应用程序池
                     dir.Invoke("put", new object[] { "AppFriendlyName", appPoolName });
                     dir.CommitChanges();
                 }
