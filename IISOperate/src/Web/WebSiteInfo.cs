@@ -203,14 +203,7 @@ namespace IISOperate.Web
 			// new root.
 			get
 			{
-				if(scriptMaps == null)
-				{
-					return null;
-				}
-				else
-				{
-					return scriptMaps;
-				}
+				return scriptMaps;
 			}
 			set
 			{
