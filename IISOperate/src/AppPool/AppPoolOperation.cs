@@ -14,26 +14,26 @@ namespace IISOperate.AppPool
 		private string serverName = string.Empty;
 
 		//网站的标识:默认为1
-		private string webSiteIDer= "1";
+		private string webSiteID= "1";
 		
 		/// <summary>
-		/// 默认构造函数:serverName:("localhost")、webSiteIDer:("1")
+		/// 默认构造函数:serverName:("localhost")、webSiteID:("1")
 		/// </summary>
 		public AppPoolOperation()
 		{
 			serverName = "localhost";
-			webSiteIDer = "1";
+			webSiteID = "1";
 		}
 		
 		/// <summary>
 		/// AppPoolOperation的重载构造函数
 		/// </summary>
 		/// <param name="serverName">服务器的名称</param>
-		/// <param name="webSiteIDer">网站的标识</param>
-		public AppPoolOperation(string serverName,string webSiteIDer)
+		/// <param name="webSiteID">网站的标识</param>
+		public AppPoolOperation(string serverName,string webSiteID)
 		{
 			this.serverName = serverName;
-			this.webSiteIDer = webSiteIDer;
+			this.webSiteID = webSiteID;
 		}
 
 		/// <summary>

@@ -133,9 +133,9 @@ namespace IISOperate.Ftp
 			AL.Sort();
 
 			int ID=1;
-			foreach(int IDList in AL)
+			foreach(int usedID in AL)
 			{
-				if(ID==IDList)
+				if(ID==usedID)
 				{
 					ID++;
 				}
